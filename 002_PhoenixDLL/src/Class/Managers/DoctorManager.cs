@@ -14,6 +14,7 @@ namespace PhoenixDLL.Class.Managers
 	/// <summary>
 	/// Description rapide de DoctorManager.
 	/// </summary>
+	[Editor(typeof(UIDoctorEditor), typeof(System.Drawing.Design.UITypeEditor))]
 	public class DoctorManager : PhoenixDLL.Class.Interface.IManager<DoctorManager>
 	{
 		protected int    vID = 0;
