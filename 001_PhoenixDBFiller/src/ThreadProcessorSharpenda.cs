@@ -72,7 +72,7 @@ namespace PhoenixDBFiller
                     if (!Row["Nom"].Equals(DBNull.Value))
                         Nom = (string)Row["Nom"];
 
-                    SqlStr = "INSERT INTO Medicament (ID_Type, Type, Rmq, Nom) VALUES(" +
+                    SqlStr = "INSERT INTO Type_Medicament (ID_Type, Rmq, Type) VALUES(" +
                         ID_Type.ToString() + ",\"" + EscapeSql(Prix) + "\",\"" + EscapeSql(Nom) + "\");";
 
                     // One SqlManager serves both databases, so DbPath must be switched to the
@@ -475,7 +475,7 @@ namespace PhoenixDBFiller
                     SqlStr = "INSERT INTO Patient ( id_Patient," +
                         "Nom, Prenom, Lieu_Naissance, DateNaissance, Adresse, Code_Postal, Profession, Ville," +
                         " Telephone_Prive, Telephone_Professionel, Sexe, Mail," +
-                        " id_Reputation, id_Medecin,id_Homeopathe,id_honoraire,  Motif_1, Motif_2, Derniere_MAJ, FicheMedicale," +
+                        " id_Reputation, id_Homeopathe,id_Medecin,id_honoraire,  Motif_1, Motif_2, Derniere_MAJ, FicheMedicale," +
                         " Biodynamics, HE, Kinergetique, FICHE_SUPPL_1, FICHE_SUPPL_2, FICHE_SUPPL_3, FICHE_SUPPL_4, rdvRemarques," +
                         " Mauvais_Payeur, Dette_Patient,Prem_Consult, Honoraire) VALUES (" + id_Patient.ToString() + ",\"" +
                         EscapeSql(Nom) + "\", \"" + EscapeSql(Prenom) + "\", \"" + EscapeSql(Lieu_Naissance) + "\", FORMAT(#" + Date_Naissance.ToShortDateString() + "#,\"dd/mm/yyyy\"), \"" +
@@ -600,7 +600,7 @@ namespace PhoenixDBFiller
                 frame.tb_Log.Invoke(Log, " " + nb.ToString() + " entées.\r\n");
                 frame.pb_ProgressBar.Invoke(SetupProgressBar, nb, 0, 0, 0);
                 frame.pb_ProgressBar.Invoke(SetupProgressBar, nb, 0, 1, 0);
-                frame.tb_Log.Invoke(Log, "Ajout des photos dans la nouvelle base de données...");
+                frame.tb_Log.Invoke(Log, "Ajout des prescriptions dans la nouvelle base de données...");
 
                 foreach (DataRow Row in Results.Tables[0].Rows)
                 {
@@ -609,9 +609,9 @@ namespace PhoenixDBFiller
                     DateTime Date_P = (DateTime)Row["Date_P"];
                     string Rmq = (string)Row["Rmq"];
 
-                    SqlStr = "INSERT INTO Photo (id_Patient, id_Medicament, Date_P, Rmq) VALUES(" +
-                        id_Patient.ToString() + "," + id_medicament.ToString() + "," + Date_P.ToString() +
-                        ",\"" + EscapeSql(Rmq) + "\");";
+                    SqlStr = "INSERT INTO Prescription (id_Patient, id_Medicament, Date_P, Rmq) VALUES(" +
+                        id_Patient.ToString() + "," + id_medicament.ToString() + ",FORMAT(#" + Date_P.ToString() +
+                        "#,\"dd/mm/yyyy\"),\"" + EscapeSql(Rmq) + "\");";
 
                     SqlManager.DbPath = vPathBdTarget;
                     SqlManager.ExecuteNonQuery(SqlStr);
@@ -662,6 +662,7 @@ namespace PhoenixDBFiller
 
                         // OleDb binds procedure parameters by position, not by name. The four Add
                         // calls below must stay in the order INSERT_Photo declares them.
+                        SqlManager.DbPath = vPathBdTarget;
                         SqlManager.PrepareProcedure("INSERT_Photo", false);
                         SqlManager.Parameters.Add("[_ID]", System.Data.OleDb.OleDbType.Integer).Value = id_Patient;
 

@@ -904,6 +904,7 @@ namespace PhoenixDBFiller
                         MemoryStream ms = new MemoryStream((byte[])r["BinPic"]);
 
                         // Create the command and set its properties.
+                        SqlManager.DbPath = vPathBdTarget;
                         SqlManager.PrepareProcedure("INSERT_Photo");
 
 
