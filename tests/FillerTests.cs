@@ -183,5 +183,67 @@ namespace PhoenixTests
             Assert.Equal(2, TestDb.Query(target, "SELECT * FROM Patient").Rows.Count);
             Assert.Equal(0, TestDb.Query(target, "SELECT * FROM Prescription").Rows.Count);
         }
+
+        [Fact]
+        public void VersionMenuKeepsOneItemChecked()
+        {
+            using (fr_Main form = new fr_Main())
+            {
+                ToolStripMenuItem sharpenda = Field<ToolStripMenuItem>(form, "tsMenu_Sharpenda");
+                ToolStripMenuItem v0913 = Field<ToolStripMenuItem>(form, "tsMenu_0913V1");
+                Assert.True(sharpenda.Checked);
+                v0913.PerformClick();
+                Assert.Equal(new[] { false, true }, new[] { sharpenda.Checked, v0913.Checked });
+                sharpenda.PerformClick();
+                Assert.Equal(new[] { true, false }, new[] { sharpenda.Checked, v0913.Checked });
+            }
+        }
+
+        [Fact]
+        public void ExecuteWithoutBothPathsShowsTheInformationBox()
+        {
+            string box = null;
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += delegate
+            {
+                foreach (Form open in Application.OpenForms)
+                {
+                    if (!(open is fr_Main))
+                    {
+                        box = open.Text;
+                        open.Close();
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+            using (fr_Main form = Start("", TestDb.Create(TestDb.Schema), "tsMenu_0913V1"))
+            {
+                timer.Dispose();
+                Assert.Equal("Information", box);
+                Assert.Null(Field<Thread>(form, "vThread"));
+                Assert.EndsWith("Toutes les BD tous les chemins ne sont pas selectionnées!\r\n", form.tb_Log.Text);
+            }
+        }
+
+        [Fact]
+        public void ClosingTheWindowStopsTheCopy()
+        {
+            string source = TestDb.Create(TestDb.Schema +
+                "WITH RECURSIVE n(i) AS (SELECT 1 UNION ALL SELECT i + 1 FROM n WHERE i < 5000) INSERT INTO Reputation SELECT i, 'r' FROM n;");
+            string target = TestDb.Create(TestDb.Schema);
+            fr_Main form = Start(source, target, "tsMenu_0913V1");
+            Thread thread = Field<Thread>(form, "vThread");
+            while (!form.tb_Log.Text.Contains("Ajout des réputations"))
+            {
+                Application.DoEvents();
+            }
+
+            form.Close();
+
+            Assert.True(thread.Join(10000));
+            Assert.InRange(TestDb.Query(target, "SELECT * FROM Reputation").Rows.Count, 0, 4999);
+            Assert.Equal(0, TestDb.Query(target, "SELECT * FROM Medecin").Rows.Count);
+        }
     }
 }
