@@ -241,7 +241,12 @@ namespace PhoenixTests
 
             form.Close();
 
-            Assert.True(thread.Join(10000));
+            DateTime limit = DateTime.Now.AddSeconds(10);
+            while (thread.IsAlive && DateTime.Now < limit)
+            {
+                Application.DoEvents();
+            }
+            Assert.False(thread.IsAlive);
             Assert.InRange(TestDb.Query(target, "SELECT * FROM Reputation").Rows.Count, 0, 4999);
             Assert.Equal(0, TestDb.Query(target, "SELECT * FROM Medecin").Rows.Count);
         }
