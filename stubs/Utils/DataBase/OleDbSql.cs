@@ -2,7 +2,9 @@
 // a database file is a SQLite file, and the SQL goes to SQLite through Mono.Data.Sqlite (see README).
 using System;
 using System.Data;
+using System.Data.OleDb;
 using System.Globalization;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using Mono.Data.Sqlite;
 
@@ -27,19 +29,33 @@ namespace Utils.DataBase
 
         public int ExecuteSql(string _Sql, ref DataSet _Result)
         {
-            using (SqliteConnection connection = Open())
-            using (SqliteCommand command = new SqliteCommand(ToSqlite(_Sql), connection))
+            try
             {
-                return Fill(command, ref _Result);
+                using (SqliteConnection connection = Open())
+                using (SqliteCommand command = new SqliteCommand(ToSqlite(_Sql), connection))
+                {
+                    return Fill(command, ref _Result);
+                }
+            }
+            catch (SqliteException e)
+            {
+                throw AsOleDbException(e.Message);
             }
         }
 
         public int ExecuteNonQuery(string _Sql)
         {
-            using (SqliteConnection connection = Open())
-            using (SqliteCommand command = new SqliteCommand(ToSqlite(_Sql), connection))
+            try
             {
-                return command.ExecuteNonQuery();
+                using (SqliteConnection connection = Open())
+                using (SqliteCommand command = new SqliteCommand(ToSqlite(_Sql), connection))
+                {
+                    return command.ExecuteNonQuery();
+                }
+            }
+            catch (SqliteException e)
+            {
+                throw AsOleDbException(e.Message);
             }
         }
 
@@ -59,10 +75,17 @@ namespace Utils.DataBase
 
         public int ExecuteSqlProcedure(ref DataSet _Result)
         {
-            using (SqliteConnection connection = Open())
-            using (SqliteCommand command = Procedure(connection))
+            try
             {
-                return Fill(command, ref _Result);
+                using (SqliteConnection connection = Open())
+                using (SqliteCommand command = Procedure(connection))
+                {
+                    return Fill(command, ref _Result);
+                }
+            }
+            catch (SqliteException e)
+            {
+                throw AsOleDbException(e.Message);
             }
         }
 
@@ -77,13 +100,32 @@ namespace Utils.DataBase
         /// </summary>
         public int ExecuteNonQueryProcedure(ref object _NewId)
         {
-            using (SqliteConnection connection = Open())
-            using (SqliteCommand command = Procedure(connection))
+            try
             {
-                int rows = command.ExecuteNonQuery();
-                _NewId = (int)(long)new SqliteCommand("SELECT last_insert_rowid()", connection).ExecuteScalar();
-                return rows;
+                using (SqliteConnection connection = Open())
+                using (SqliteCommand command = Procedure(connection))
+                {
+                    int rows = command.ExecuteNonQuery();
+                    _NewId = (int)(long)new SqliteCommand("SELECT last_insert_rowid()", connection).ExecuteScalar();
+                    return rows;
+                }
             }
+            catch (SqliteException e)
+            {
+                throw AsOleDbException(e.Message);
+            }
+        }
+
+        /// <summary>
+        /// Derrière Access, une erreur de la base arrive à l'appelant en OleDbException, qui n'a pas de
+        /// constructeur public : on passe par son constructeur non public et par le champ privé _message
+        /// de System.Exception
+        /// </summary>
+        private static OleDbException AsOleDbException(string _Message)
+        {
+            OleDbException error = (OleDbException)Activator.CreateInstance(typeof(OleDbException), true);
+            typeof(Exception).GetField("_message", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(error, _Message);
+            return error;
         }
 
         private SqliteConnection Open()
@@ -100,7 +142,7 @@ namespace Utils.DataBase
             string sql = lookup.ExecuteScalar() as string;
             if (sql == null)
             {
-                throw new InvalidOperationException("Requête enregistrée introuvable : " + vProcedure);
+                throw AsOleDbException("Requête enregistrée introuvable : " + vProcedure);
             }
             SqliteCommand command = new SqliteCommand(sql, _Connection);
             vParameters.CopyTo(command);
