@@ -176,7 +176,12 @@ namespace Utils.DataBase
             _Sql = DeleteAll.Replace(_Sql, "DELETE FROM");
             return FormatDate.Replace(_Sql, delegate (Match m)
             {
-                DateTime date = DateTime.Parse(m.Groups[1].Value, CultureInfo.CurrentCulture);
+                // Access lit #...# mois d'abord, comme aux États-Unis, et jour d'abord seulement si ce n'est pas une date
+                DateTime date;
+                if (!DateTime.TryParse(m.Groups[1].Value, CultureInfo.InvariantCulture, DateTimeStyles.None, out date))
+                {
+                    date = DateTime.Parse(m.Groups[1].Value, CultureInfo.CurrentCulture);
+                }
                 // Dans un modèle Access, mm est le mois et nn les minutes
                 string pattern = m.Groups[2].Value.Replace("mm", "MM").Replace("nn", "mm").Replace("hh", "HH");
                 date = DateTime.ParseExact(date.ToString(pattern, CultureInfo.InvariantCulture), pattern, CultureInfo.InvariantCulture);
