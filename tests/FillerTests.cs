@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -35,14 +36,19 @@ namespace PhoenixTests
             return form;
         }
 
+        /// <summary>
+        /// Copies as on a practice's machine, whose culture writes the day first.
+        /// </summary>
         private static string Copy(string _Source, string _Target, string _VersionMenu)
         {
+            CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("fr-FR");
             fr_Main form = Start(_Source, _Target, _VersionMenu);
             Thread thread = Field<Thread>(form, "vThread");
             while (thread.IsAlive)
             {
                 Application.DoEvents();
             }
+            CultureInfo.DefaultThreadCurrentCulture = null;
             Application.DoEvents();
             string log = form.tb_Log.Text;
             form.Dispose();
@@ -81,7 +87,7 @@ namespace PhoenixTests
             Assert.EndsWith(Done, log);
             Assert.Equal(2, TestDb.Query(target, "SELECT * FROM Type_Medicament").Rows.Count);
             Assert.Equal("tube", Row(target, "SELECT Rmq FROM Type_Medicament WHERE ID_Type = 1")[0]);
-            Assert.Equal(-1, Row(target, "SELECT id_Type FROM Medicament WHERE id_Medicament = 11")[0]);
+            Assert.Equal(DBNull.Value, Row(target, "SELECT id_Type FROM Medicament WHERE id_Medicament = 11")[0]);
             Assert.Equal("Bouche à oreille", Row(target, "SELECT Label FROM Reputation WHERE id_Reputation = 3")[0]);
             Assert.Equal(35, Convert.ToInt32(Row(target, "SELECT Prix FROM Honoraire WHERE id_Honoraire = 4")[0]));
 
@@ -98,6 +104,7 @@ namespace PhoenixTests
             Assert.Equal(true, patient["Mauvais_Payeur"]);
             DataRow empty = Row(target, "SELECT * FROM Patient WHERE id_Patient = 21");
             Assert.Equal(DBNull.Value, empty["id_Medecin"]);
+            Assert.Equal(DBNull.Value, empty["DateNaissance"]);
             Assert.Equal(DateTime.Today, empty["Prem_Consult"]);
 
             DataRow rdv = Row(target, "SELECT * FROM RendezVous WHERE id_Rdv = 30");
@@ -149,6 +156,7 @@ namespace PhoenixTests
 
             DataRow patient = Row(target, "SELECT * FROM Patient WHERE id_Patient = 20");
             Assert.Equal(new object[] { 3, 8, 7, 4 }, new object[] { patient["id_Reputation"], patient["id_Homeopathe"], patient["id_Medecin"], patient["id_honoraire"] });
+            Assert.Equal(DBNull.Value, patient["DateNaissance"]);
 
             DataRow rdv = Row(target, "SELECT * FROM RendezVous");
             Assert.Equal(new DateTime(2024, 3, 5, 14, 30, 0), rdv["Debut"]);
@@ -238,6 +246,8 @@ namespace PhoenixTests
             {
                 Application.DoEvents();
             }
+            Field<Button>(form, "btn_Process").PerformClick();
+            Assert.Same(thread, Field<Thread>(form, "vThread"));
 
             form.Close();
 

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.Windows.Forms;
 using Utils.DataBase;
 using PhoenixDLL.Class;
@@ -86,7 +87,7 @@ namespace PhoenixDBFiller
                     {
                         nom = (String)singleRow["Nom"];
                     }
-                    String query = "INSERT INTO Medicament (ID_Type, Type, Rmq, Nom) VALUES(" +id_Medicament + ",\"" + EscapeSql(rmq) + "\",\"" + EscapeSql(nom) + "\");";
+                    String query = "INSERT INTO Type_Medicament (ID_Type, Rmq, Type) VALUES(" +id_Medicament + ",\"" + EscapeSql(rmq) + "\",\"" + EscapeSql(nom) + "\");";
                     // DbPath points at the source again only when the next table's read sets it,
                     // so the whole insert loop writes to the target.
                     SqlManager.DbPath = vPathBdTarget;
@@ -139,7 +140,7 @@ namespace PhoenixDBFiller
                     {
                         nom = (String)singleRow["Nom"];
                     }
-                    String query = "INSERT INTO Medicament (id_Medicament, id_Type, Rmq, Nom) VALUES(" + id_Medicament + "," + id_Medicament2 + ",\"" + rmq + "\",\"" + EscapeSql(nom) + "\");";
+                    String query = "INSERT INTO Medicament (id_Medicament, id_Type, Rmq, Nom) VALUES(" + id_Medicament + "," + (id_Medicament2 == -1 ? "NULL" : id_Medicament2.ToString()) + ",\"" + rmq + "\",\"" + EscapeSql(nom) + "\");";
                     SqlManager.DbPath = vPathBdTarget;
                     SqlManager.ExecuteNonQuery(query);
                     frame.pb_ProgressBar.Invoke(PerformStep);
@@ -364,7 +365,7 @@ namespace PhoenixDBFiller
                         lieuNaissance = (String)singleRow["Lieu_Naissance"];
                     }
                     // A NULL birth date stays default(DateTime), 01/01/0001, and is written as
-                    // that date, not as NULL.
+                    // NULL.
                     DateTime dateNaissance = new DateTime();
                     if (!singleRow["DateNaissance"].Equals(DBNull.Value))
                     {
@@ -532,12 +533,11 @@ namespace PhoenixDBFiller
                     
 
                     // The column list and the values must stay in the same order: the four foreign
-                    // keys follow Mail in the order Reputation, Medecin, Homeopathe, honoraire,
-                    // and the values appended below use that same order. ToShortDateString follows
-                    // the current culture, and the result is placed inside an Access #...# date
-                    // literal.
-                    String query = "INSERT INTO Patient ( id_Patient,Nom, Prenom, Lieu_Naissance, DateNaissance, Adresse, Code_Postal, Profession, Ville, Telephone_Prive, Telephone_Professionel, Sexe, Mail, id_Reputation, id_Medecin,id_Homeopathe,id_honoraire,  Motif_1, Motif_2, Derniere_MAJ, FicheMedicale, Biodynamics, HE, Kinergetique, FICHE_SUPPL_1, FICHE_SUPPL_2, FICHE_SUPPL_3, FICHE_SUPPL_4, rdvRemarques, Mauvais_Payeur, Dette_Patient,Prem_Consult, Honoraire) " +
-                            "VALUES (" + id_Patient+ ",\"" + EscapeSql(nom) + "\", \"" + EscapeSql(prenom) + "\", \"" + EscapeSql(lieuNaissance) + "\", FORMAT(#" + dateNaissance.ToShortDateString() + "#,\"dd/mm/yyyy\"), \"" +
+                    // keys follow Mail in the order Reputation, Homeopathe, Medecin, honoraire,
+                    // and the values appended below use that same order. Dates are written in the
+                    // invariant culture, month first, as Access reads a #...# date literal.
+                    String query = "INSERT INTO Patient ( id_Patient,Nom, Prenom, Lieu_Naissance, DateNaissance, Adresse, Code_Postal, Profession, Ville, Telephone_Prive, Telephone_Professionel, Sexe, Mail, id_Reputation, id_Homeopathe,id_Medecin,id_honoraire,  Motif_1, Motif_2, Derniere_MAJ, FicheMedicale, Biodynamics, HE, Kinergetique, FICHE_SUPPL_1, FICHE_SUPPL_2, FICHE_SUPPL_3, FICHE_SUPPL_4, rdvRemarques, Mauvais_Payeur, Dette_Patient,Prem_Consult, Honoraire) " +
+                            "VALUES (" + id_Patient+ ",\"" + EscapeSql(nom) + "\", \"" + EscapeSql(prenom) + "\", \"" + EscapeSql(lieuNaissance) + "\", " + (dateNaissance == new DateTime() ? "NULL" : "FORMAT(#" + dateNaissance.ToString("d", CultureInfo.InvariantCulture) + "#,\"dd/mm/yyyy\")") + ", \"" +
                             EscapeSql(adresse) + "\", \"" + EscapeSql(CodePostal) + "\", \"" + EscapeSql(profession) + "\", \"" + EscapeSql(ville) + "\", \"" + EscapeSql(telPrive) + "\", \"" + EscapeSql(telPro)
                             + "\", \"" + EscapeSql(sexe) + "\", \"" + EscapeSql(mail) + "\", ";
                     // The -1 sentinel becomes NULL, so patients with no linked reputation, doctor
@@ -575,13 +575,13 @@ namespace PhoenixDBFiller
                         query += id_honoraire + ",";
                     }
 
-                    // Prem_Consult is concatenated with DateTime.ToString(), so it includes the
-                    // time of day, unlike the other two dates. The final Honoraire column is
+                    // Prem_Consult is written with DateTime.ToString, so it includes the time of
+                    // day, unlike the other two dates. The final Honoraire column is
                     // always written as 0.
-                    query += "\"" + EscapeSql(motif1) + "\", \"" + EscapeSql(motif2) + "\", FORMAT(#" + dateMaj.ToShortDateString() + "#,\"dd/mm/yyyy\"), \"" +
+                    query += "\"" + EscapeSql(motif1) + "\", \"" + EscapeSql(motif2) + "\", " + (dateMaj == new DateTime() ? "NULL" : "FORMAT(#" + dateMaj.ToString("d", CultureInfo.InvariantCulture) + "#,\"dd/mm/yyyy\")") + ", \"" +
                         EscapeSql(ficheMedicale) + "\",\"" + EscapeSql(biodyn)
                         + "\",\"" + EscapeSql(he) + "\",\"" + EscapeSql(kinergie) + "\",\"" + EscapeSql(f1) + "\",\"" + EscapeSql(f2) + "\",\"" + EscapeSql(f3) + "\",\"" + EscapeSql(f4) + "\",\"" + EscapeSql(r) + "\"," + mauvaisPayeur
-                        + "," + dette + ",FORMAT(#" + dateCons + "#,\"dd/mm/yyyy\"),0);";
+                        + "," + dette + ",FORMAT(#" + dateCons.ToString(CultureInfo.InvariantCulture) + "#,\"dd/mm/yyyy\"),0);";
                     SqlManager.DbPath = vPathBdTarget;
                     SqlManager.ExecuteNonQuery(query);
                     frame.pb_ProgressBar.Invoke(PerformStep);
@@ -650,8 +650,8 @@ namespace PhoenixDBFiller
                     // The format pattern uses "nn" because in Access FORMAT "nn" means minutes,
                     // while "mm" means month.
                     String query = "INSERT INTO RendezVous (id_Rdv, id_Patient, came_to_rdv,a_paye, Debut, Fin, Titre, Message) VALUES(" + id_rdv + "," + 
-                        id_patient + "," + came_to_rdv + "," + paye + ",FORMAT(#" + heureDebProcess.ToString() +"#,\"dd/mm/yyyy hh:nn\"),FORMAT(#" 
-                        + heureFinProcess.ToString() + "#, \"dd/mm/yyyy hh:nn\"), \"" + EscapeSql(titre) + "\",\"" + EscapeSql(message) + "\");";
+                        id_patient + "," + came_to_rdv + "," + paye + ",FORMAT(#" + heureDebProcess.ToString(CultureInfo.InvariantCulture) +"#,\"dd/mm/yyyy hh:nn\"),FORMAT(#" 
+                        + heureFinProcess.ToString(CultureInfo.InvariantCulture) + "#, \"dd/mm/yyyy hh:nn\"), \"" + EscapeSql(titre) + "\",\"" + EscapeSql(message) + "\");";
                     SqlManager.DbPath = vPathBdTarget;
                     SqlManager.ExecuteNonQuery(query);
                     frame.pb_ProgressBar.Invoke(PerformStep);
@@ -708,14 +708,23 @@ namespace PhoenixDBFiller
                         MemoryStream ms2 = new MemoryStream();
                         // The thumbnail is always 100x100, whatever the aspect ratio of the source
                         // image.
+                        Bitmap file = img;
                         img = new Bitmap(img, new Size(100, 100));
+                        file.Dispose();
                         img.Save(ms2, ImageFormat.Jpeg);
+                        img.Dispose();
                         byte[] bytearray2 = ms2.ToArray();
 
 
-                        String query = "INSERT INTO Photo (id_Photo, id_Patient, Thumb, BinPin, Remarques) VALUES(" + id_Photo + "," + id_Patient + "," + bytearray2 + "," + bytearray + ",\"" + EscapeSql(remarques) + "\");";
+                        // The pictures go in as parameters of INSERT_Photo, in the order it
+                        // declares them; the target gives the photo its own key.
                         SqlManager.DbPath = vPathBdTarget;
-                        SqlManager.ExecuteNonQuery(query, false);
+                        SqlManager.PrepareProcedure("INSERT_Photo", false);
+                        SqlManager.Parameters.Add("[_ID]", System.Data.OleDb.OleDbType.Integer).Value = id_Patient;
+                        SqlManager.Parameters.Add("[_Pic]", System.Data.OleDb.OleDbType.Binary).Value = bytearray;
+                        SqlManager.Parameters.Add("[_Thumb]", System.Data.OleDb.OleDbType.Binary).Value = bytearray2;
+                        SqlManager.Parameters.Add("[_Rmq]", System.Data.OleDb.OleDbType.Variant).Value = remarques;
+                        SqlManager.ExecuteNonQueryProcedure();
                         frame.pb_ProgressBar.Invoke(PerformStep);
                     }
                     catch (ArgumentException)
@@ -760,7 +769,7 @@ namespace PhoenixDBFiller
                     String rmq = (String)singleRow["Rmq"];
 
                     // Date_P is written as a date only, so any time of day in the source is lost.
-                    String query = "INSERT INTO Prescription (id_Patient, id_Medicament, Date_P, Rmq) VALUES(" + patient + "," + medicament + ",FORMAT(#" + date_p.ToShortDateString() + "#,\"dd/mm/yyyy\"),\"" + EscapeSql(rmq) + "\");";
+                    String query = "INSERT INTO Prescription (id_Patient, id_Medicament, Date_P, Rmq) VALUES(" + patient + "," + medicament + ",FORMAT(#" + date_p.ToString("d", CultureInfo.InvariantCulture) + "#,\"dd/mm/yyyy\"),\"" + EscapeSql(rmq) + "\");";
                     SqlManager.DbPath = vPathBdTarget;
                     SqlManager.ExecuteNonQuery(query);
                     frame.pb_ProgressBar.Invoke(PerformStep);

@@ -2,6 +2,7 @@ using System;
 
 using System.Windows.Forms;
 using System.Data;
+using System.Globalization;
 using System.IO;
 
 namespace PhoenixDBFiller
@@ -125,7 +126,7 @@ namespace PhoenixDBFiller
                         Nom = (string)Row["Nom"];
 
                     SqlStr = "INSERT INTO Medicament (id_Medicament, id_Type, Rmq, Nom) VALUES(" +
-                        id_Honoraire.ToString() + "," + Type.ToString() +
+                        id_Honoraire.ToString() + "," + (Type == -1 ? "NULL" : Type.ToString()) +
                         ",\"" + Prix.ToString() + "\",\"" + EscapeSql(Nom) + "\");";
 
                     SqlManager.DbPath = vPathBdTarget;
@@ -337,8 +338,8 @@ namespace PhoenixDBFiller
                     if (!Row["Lieu_Naissance"].Equals(DBNull.Value))
                         Lieu_Naissance = (string)Row["Lieu_Naissance"];
 
-                    // A missing date stays DateTime's default, 01/01/0001, and is inserted as that
-                    // date.
+                    // A missing date stays DateTime's default, 01/01/0001, and is inserted as
+                    // NULL.
                     DateTime Date_Naissance = new DateTime();
                     if (!Row["DateNaissance"].Equals(DBNull.Value))
                         Date_Naissance = (DateTime)Row["DateNaissance"];
@@ -478,7 +479,7 @@ namespace PhoenixDBFiller
                         " id_Reputation, id_Homeopathe,id_Medecin,id_honoraire,  Motif_1, Motif_2, Derniere_MAJ, FicheMedicale," +
                         " Biodynamics, HE, Kinergetique, FICHE_SUPPL_1, FICHE_SUPPL_2, FICHE_SUPPL_3, FICHE_SUPPL_4, rdvRemarques," +
                         " Mauvais_Payeur, Dette_Patient,Prem_Consult, Honoraire) VALUES (" + id_Patient.ToString() + ",\"" +
-                        EscapeSql(Nom) + "\", \"" + EscapeSql(Prenom) + "\", \"" + EscapeSql(Lieu_Naissance) + "\", FORMAT(#" + Date_Naissance.ToShortDateString() + "#,\"dd/mm/yyyy\"), \"" +
+                        EscapeSql(Nom) + "\", \"" + EscapeSql(Prenom) + "\", \"" + EscapeSql(Lieu_Naissance) + "\", " + (Date_Naissance == new DateTime() ? "NULL" : "FORMAT(#" + Date_Naissance.ToString("d", CultureInfo.InvariantCulture) + "#,\"dd/mm/yyyy\")") + ", \"" +
                         EscapeSql(Adresse) + "\", \"" + EscapeSql(Code_Postal) + "\", \"" + EscapeSql(Profession) + "\", \"" +
                         EscapeSql(Ville) + "\", \"" + EscapeSql(Telephone_Prive) + "\", \"" + EscapeSql(Telephone_Professionel) + "\", \"" + EscapeSql(Sexe) + "\", \"" + EscapeSql(Mail) + "\", ";
 
@@ -504,9 +505,9 @@ namespace PhoenixDBFiller
                     else
                         SqlStr += id_Honoraire.ToString() + ",";
 
-                    SqlStr += "\"" + EscapeSql(Motif_1) + "\", \"" + EscapeSql(Motif_2) + "\", FORMAT(#" + Derniere_MAJ.ToShortDateString() + "#,\"dd/mm/yyyy\"), \"" +
+                    SqlStr += "\"" + EscapeSql(Motif_1) + "\", \"" + EscapeSql(Motif_2) + "\", " + (Derniere_MAJ == new DateTime() ? "NULL" : "FORMAT(#" + Derniere_MAJ.ToString("d", CultureInfo.InvariantCulture) + "#,\"dd/mm/yyyy\")") + ", \"" +
                         EscapeSql(FicheMedicale) + "\",\"" + EscapeSql(Biodynamics) + "\",\"" + EscapeSql(HE) + "\",\"" + EscapeSql(Kinergetique) + "\",\"" + EscapeSql(FICHE_SUPPL_1) + "\",\"" +
-                        EscapeSql(FICHE_SUPPL_2) + "\",\"" + EscapeSql(FICHE_SUPPL_3) + "\",\"" + EscapeSql(FICHE_SUPPL_4) + "\",\"" + EscapeSql(rdvRemarques) + "\"," + Mauvais_Payeur + "," + Dette_Patient + ",FORMAT(#" + dtPrem_Consult + "#,\"dd/mm/yyyy\"),0);";
+                        EscapeSql(FICHE_SUPPL_2) + "\",\"" + EscapeSql(FICHE_SUPPL_3) + "\",\"" + EscapeSql(FICHE_SUPPL_4) + "\",\"" + EscapeSql(rdvRemarques) + "\"," + Mauvais_Payeur + "," + Dette_Patient + ",FORMAT(#" + dtPrem_Consult.ToString(CultureInfo.InvariantCulture) + "#,\"dd/mm/yyyy\"),0);";
 
                     SqlManager.DbPath = vPathBdTarget;
                     SqlManager.ExecuteNonQuery(SqlStr);
@@ -570,7 +571,7 @@ namespace PhoenixDBFiller
 
                     SqlStr = "INSERT INTO RendezVous (id_Rdv, id_Patient, came_to_rdv,a_paye, Debut, Fin, Titre, Message) VALUES(" +
                         id_RendezVous.ToString() + "," + id_Patient.ToString() + "," + came_to_rdv.ToString() +
-                        "," + a_paye.ToString() + ",FORMAT(#" + Debut.ToString() + "#,\"dd/mm/yyyy hh:nn\"),FORMAT(#" + Fin.ToString() + "#, \"dd/mm/yyyy hh:nn\"), \"" +
+                        "," + a_paye.ToString() + ",FORMAT(#" + Debut.ToString(CultureInfo.InvariantCulture) + "#,\"dd/mm/yyyy hh:nn\"),FORMAT(#" + Fin.ToString(CultureInfo.InvariantCulture) + "#, \"dd/mm/yyyy hh:nn\"), \"" +
                         EscapeSql(Titre) + "\",\"" + EscapeSql(Message) + "\");";
 
                     SqlManager.DbPath = vPathBdTarget;
@@ -610,7 +611,7 @@ namespace PhoenixDBFiller
                     string Rmq = (string)Row["Rmq"];
 
                     SqlStr = "INSERT INTO Prescription (id_Patient, id_Medicament, Date_P, Rmq) VALUES(" +
-                        id_Patient.ToString() + "," + id_medicament.ToString() + ",FORMAT(#" + Date_P.ToString() +
+                        id_Patient.ToString() + "," + id_medicament.ToString() + ",FORMAT(#" + Date_P.ToString(CultureInfo.InvariantCulture) +
                         "#,\"dd/mm/yyyy\"),\"" + EscapeSql(Rmq) + "\");";
 
                     SqlManager.DbPath = vPathBdTarget;
@@ -669,20 +670,25 @@ namespace PhoenixDBFiller
                         frame.pb_ProgressBar.Invoke(PerformStep);
 
                         System.Drawing.Image img = new System.Drawing.Bitmap(Path);
+                        System.Drawing.Image previous = img;
                         // The stored picture is a third of the original size, using integer
                         // division. For example, 3000x2000 becomes 1000x666. A side under 3 pixels
                         // gives a zero size, which makes the Bitmap constructor throw and ends the
                         // photo step.
                         img = new System.Drawing.Bitmap(img, new System.Drawing.Size(img.Width / 3, img.Height / 3));
+                        previous.Dispose();
                         img.Save(Stream, System.Drawing.Imaging.ImageFormat.Jpeg);
                         SqlManager.Parameters.Add("[_Pic]", System.Data.OleDb.OleDbType.Binary).Value = Stream.ToArray();
                         frame.pb_ProgressBar.Invoke(PerformStep);
 
                         // The thumbnail is always exactly 100x100 whatever the aspect ratio. It is
                         // drawn from the already reduced image, not from the file.
+                        previous = img;
                         img = new System.Drawing.Bitmap(img, new System.Drawing.Size(100, 100));
+                        previous.Dispose();
                         Stream = new MemoryStream();
                         img.Save(Stream, System.Drawing.Imaging.ImageFormat.Jpeg);
+                        img.Dispose();
                         SqlManager.Parameters.Add("[_Thumb]", System.Data.OleDb.OleDbType.Binary).Value = Stream.ToArray();
                         frame.pb_ProgressBar.Invoke(PerformStep);
 

@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Data;
+using System.Globalization;
 using System.IO;
 
 namespace PhoenixDBFiller
@@ -136,8 +137,7 @@ namespace PhoenixDBFiller
                 foreach (DataRow r in ds.Tables[0].Rows)
                 {
                     int _id_Medicament = (int)r["id_Medicament"];
-                    // A null type becomes -1, and here -1 is written to the target as it is, not
-                    // as NULL as in the patient step.
+                    // A null type becomes -1, which is written as NULL, as in the patient step.
                     int _id_Type = -1;
                     if (!r["id_Type"].Equals(DBNull.Value))
                     {
@@ -166,7 +166,7 @@ namespace PhoenixDBFiller
                         "INSERT INTO Medicament (id_Medicament, id_Type, Rmq, Nom) " +
                         "VALUES(" +
                         _id_Medicament + "," +
-                        _id_Type + ",\"" +
+                        (_id_Type == -1 ? "NULL" : _id_Type.ToString()) + ",\"" +
                         _Rmq + "\",\"" +
                         _Nom + "\");";
 
@@ -433,8 +433,8 @@ namespace PhoenixDBFiller
                         _Lieu_Naissance = (string)r["Lieu_Naissance"];
                     }
                     _Lieu_Naissance = _Lieu_Naissance.Replace("\"", "");
-                    // A null birth date becomes the default DateTime, which is January 1 of year
-                    // 1. That value is then written to the target as a real date.
+                    // A null birth date stays the default DateTime, January 1 of year 1, and is
+                    // written to the target as NULL.
                     DateTime _DateNaissance = new DateTime();
                     if (!r["DateNaissance"].Equals(DBNull.Value))
                     {
@@ -680,7 +680,7 @@ namespace PhoenixDBFiller
                         _Nom + "\", \"" +
                         _Prenom + "\", \"" +
                         _Lieu_Naissance + "\", " +
-                        "FORMAT(#" + _DateNaissance.ToShortDateString() + "#,\"dd/mm/yyyy\"), " +
+                        (_DateNaissance == new DateTime() ? "NULL" : "FORMAT(#" + _DateNaissance.ToString("d", CultureInfo.InvariantCulture) + "#,\"dd/mm/yyyy\")") + ", " +
                         "\"" + _Adresse + "\", " +
                         "\"" + _Code_Postal + "\", " +
                         "\"" + _Profession + "\", " +
@@ -731,7 +731,7 @@ namespace PhoenixDBFiller
                     _Insert +=
                         "\"" + _Motif_1 + "\", " +
                         "\"" + _Motif_2 + "\", " +
-                        "FORMAT(#" + _Derniere_MAJ.ToShortDateString() + "#,\"dd/mm/yyyy\"), " +
+                        (_Derniere_MAJ == new DateTime() ? "NULL" : "FORMAT(#" + _Derniere_MAJ.ToString("d", CultureInfo.InvariantCulture) + "#,\"dd/mm/yyyy\")") + ", " +
                         "\"" + _FicheMedicale.Replace("\"", "") + "\"," +
                         "\"" + _Biodynamics.Replace("\"", "").Replace("'", "") + "\"," +
                         "\"" + _HE.Replace("\"", "").Replace("'", "") + "\"," +
@@ -741,7 +741,7 @@ namespace PhoenixDBFiller
                         "\"" + _FICHE_SUPPL_3.Replace("\"", "").Replace("'", "") + "\"," +
                         "\"" + _FICHE_SUPPL_4.Replace("\"", "").Replace("'", "") + "\"," +
                         "\"" + _rdvRemarques.Replace("\"", "").Replace("'", "") + "\"," +
-                        _Mauvais_Payeur + "," + _Dette + ",FORMAT(#" + _Prem_Consult + "#,\"dd/mm/yyyy\"),0);";
+                        _Mauvais_Payeur + "," + _Dette + ",FORMAT(#" + _Prem_Consult.ToString(CultureInfo.InvariantCulture) + "#,\"dd/mm/yyyy\"),0);";
 
 
                     SqlManager.DbPath = vPathBdTarget;
@@ -799,8 +799,8 @@ namespace PhoenixDBFiller
                         _id_Patient + "," +
                         _Came_To_Rdv + "," +
                         _A_Paye + "," +
-                        "FORMAT(#" + _Debut.ToString() + "#,\"dd/mm/yyyy hh:nn\")," +
-                        "FORMAT(#" + _Fin.ToString() + "#, \"dd/mm/yyyy hh:nn\"), \"" + _Titre + "\",\"" +
+                        "FORMAT(#" + _Debut.ToString(CultureInfo.InvariantCulture) + "#,\"dd/mm/yyyy hh:nn\")," +
+                        "FORMAT(#" + _Fin.ToString(CultureInfo.InvariantCulture) + "#, \"dd/mm/yyyy hh:nn\"), \"" + _Titre + "\",\"" +
                         _Message + "\");";
 
                     SqlManager.DbPath = vPathBdTarget;
@@ -849,7 +849,7 @@ namespace PhoenixDBFiller
                         _id_Prescription + "," +
                         _id_Patient + "," +
                         _id_Medicament +",FORMAT(#"+
-                        _Date_P .ToString()+"#, \"dd/mm/yyyy hh:nn\"),\""+
+                        _Date_P .ToString(CultureInfo.InvariantCulture)+"#, \"dd/mm/yyyy hh:nn\"),\""+
                         _Rmq +
                        "\");";
 

@@ -85,6 +85,12 @@ namespace PhoenixDBFiller
         /// </summary>
         private void Click_Process(object sender, EventArgs e)
         {
+            // A transfer still running is not started again: both would write the same target.
+            if (vThread != null && vThread.IsAlive)
+            {
+                return;
+            }
+
             // Only an empty path blocks the run; a cancelled dialog keeps the previously chosen
             // path.
             if (vPathDB1 == "" || vPathDB2 == "") 
@@ -122,8 +128,8 @@ namespace PhoenixDBFiller
             threadProcess.PathDB1 = vPathDB1;
             threadProcess.PathDB2 = vPathDB2;
 
-            // Each click starts a new thread and overwrites vThread, so closing the window aborts
-            // only the most recently started transfer.
+            // Only one transfer runs at a time, so vThread is the one that closing the window
+            // aborts.
             vThread = new Thread(new ThreadStart(threadProcess.Process));
             vThread.Start();
         }
