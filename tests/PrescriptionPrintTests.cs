@@ -55,6 +55,81 @@ namespace PhoenixTests
             return bytes;
         }
 
+        /// <summary>
+        /// The runs of page rows that hold black ink, top to bottom, each as wide as its ink.
+        /// </summary>
+        private static List<Rectangle> InkBands(Image _Page)
+        {
+            byte[] pixels = Pixels(_Page);
+            List<Rectangle> bands = new List<Rectangle>();
+            for (int y = 0; y < _Page.Height; y++)
+            {
+                int left = -1, right = -1;
+                for (int x = 0; x < _Page.Width; x++)
+                {
+                    if (pixels[(y * _Page.Width + x) * 4 + 2] < 100)
+                    {
+                        left = left < 0 ? x : left;
+                        right = x;
+                    }
+                }
+                if (left < 0)
+                {
+                    continue;
+                }
+                Rectangle last = bands.Count > 0 ? bands[bands.Count - 1] : Rectangle.Empty;
+                if (bands.Count > 0 && last.Bottom == y)
+                {
+                    bands[bands.Count - 1] = Rectangle.Union(last, new Rectangle(left, y, right - left + 1, 1));
+                }
+                else
+                {
+                    bands.Add(new Rectangle(left, y, right - left + 1, 1));
+                }
+            }
+            return bands;
+        }
+
+        private static string Remark(Graphics _Graphics, Font _Font, float _Width)
+        {
+            string remark = "le soir";
+            while (_Graphics.MeasureString(remark, _Font).Width < _Width)
+            {
+                remark += " au coucher";
+            }
+            return remark;
+        }
+
+        [Fact]
+        public void RemarksStartAfterTheWidestLabelAndStayInsideTheMargins()
+        {
+            List<PrescriptionManager> list = Prescriptions(3);
+            list[0].DrugsManager = new DrugsManager { Name = "Nux vomica", DrugsType = new DrugsTypeManager { Type = "granules" } };
+            list[0].Remark = "le soir";
+            list[1].DrugsManager = new DrugsManager { Name = "Teinture mère de calendula officinalis", DrugsType = new DrugsTypeManager { Type = "flacon de 125 ml" } };
+            PrescriptionPrint document = new PrescriptionPrint(list);
+            int left = document.DefaultPageSettings.Margins.Left;
+            int right = document.DefaultPageSettings.PaperSize.Width - document.DefaultPageSettings.Margins.Right;
+            Font font = new Font("Times New Roman", 12);
+            float label, first;
+            using (Graphics graphics = Graphics.FromImage(new Bitmap(1, 1)))
+            {
+                label = graphics.MeasureString("Teinture mère de calendula officinalis (flacon de 125 ml)", font).Width;
+                first = graphics.MeasureString("le soir", font).Width;
+                // Beside the widest label this one would pass the right margin; the last one takes
+                // more than one line, not two whole ones.
+                list[1].Remark = Remark(graphics, font, (right - left) * 0.7f);
+                list[2].Remark = Remark(graphics, font, (right - left) * 1.35f);
+            }
+
+            List<Rectangle> bands = InkBands(Print(document, new List<string>())[0].Image);
+
+            Assert.All(bands, band => Assert.InRange(band.Right, 0, right + 2));
+            int signature = bands.Count - 1;
+            Assert.InRange(bands[signature - 1].Height, bands[signature - 2].Height - 1, bands[signature - 2].Height + 1);
+            Assert.InRange(bands[signature - 6].Right, left + label + first - 5, left + label + first + 5);
+        }
+
         [Fact]
         public void ShortListPrintsOnOnePage()
         {

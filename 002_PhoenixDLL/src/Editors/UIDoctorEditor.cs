@@ -41,6 +41,7 @@ namespace PhoenixDLL.Editors
                         // Remembered so ToString can show the last chosen doctor.
                         dm = fr_Patient.SelectedItem;
 					}
+					fr_Patient.Dispose();
 				}
 			}
 			return value;

@@ -42,6 +42,7 @@ namespace PhoenixDLL.Editors
 						value = fr_ms.SelectedItem;
 						vHonoraire = fr_ms.SelectedItem;
 					}
+					fr_ms.Dispose();
 				}
 			}
 			return value;

@@ -75,7 +75,7 @@ namespace PhoenixDLL.Print
                     // Skips four lines for the letterhead block plus a 20-unit gap before the
                     // separator.
                     location = new PointF(e.PageSettings.Margins.Left, (location.Y + printFont.Height * 4) + 20);
-                    e.Graphics.DrawLine(new Pen(Color.Gray), location, new PointF((location.X + e.PageSettings.Margins.Right), location.Y));
+                    e.Graphics.DrawLine(new Pen(Color.Gray), location, new PointF(e.MarginBounds.Right, location.Y));
 
                     printFont = new Font(printFont.Name, printFont.SizeInPoints, FontStyle.Italic);
                     location = new PointF(location.X, location.Y + printFont.Height);
@@ -85,7 +85,7 @@ namespace PhoenixDLL.Print
 
                     printFont = new Font(printFont.Name, printFont.SizeInPoints, FontStyle.Regular);
                     location = new PointF(location.X, location.Y + printFont.Height * 2);
-                    e.Graphics.DrawLine(new Pen(Color.Gray), location, new PointF((location.X + e.PageSettings.Margins.Right), location.Y));
+                    e.Graphics.DrawLine(new Pen(Color.Gray), location, new PointF(e.MarginBounds.Right, location.Y));
                     location = new PointF(location.X, location.Y + printFont.Height * 2);
 
                     //Initialize the array and the maxwidth
@@ -94,12 +94,11 @@ namespace PhoenixDLL.Print
                         Buffer[i, 0] = vList[i].DrugsManager.Name + " (" + vList[i].DrugsManager.DrugsType.Type + ")";
                         Buffer[i, 1] = vList[i].Remark.Replace("\r\n", " ");
                         SizeF morph = e.Graphics.MeasureString(Buffer[i, 0], printFont);
-                        if (morph.Width > MaxWidth.Width)
+                        if (e.PageSettings.Margins.Left + morph.Width > MaxWidth.Width)
                         {
-                            // The widest drug label is added to the current offset, not
-                            // substituted for it, so the remark column starts past the left margin
-                            // plus the widest measured label.
-                            MaxWidth = new SizeF(morph.Width + MaxWidth.Width, 0);
+                            // The remark column starts past the left margin plus the widest
+                            // measured label.
+                            MaxWidth = new SizeF(e.PageSettings.Margins.Left + morph.Width, 0);
                         }
                     }
                 }
@@ -113,7 +112,7 @@ namespace PhoenixDLL.Print
 
                     // Short remarks that fit on the line print beside the drug name; longer ones
                     // take the else branch and wrap below it.
-                    if (PageLimit.Contains(new System.Drawing.Point((int)(location.X + words.Width + e.MarginBounds.Left), (int)location.Y)))
+                    if (PageLimit.Contains(new System.Drawing.Point((int)(MaxWidth.Width + words.Width), (int)location.Y)))
                     {
                         location = new PointF(location.X, location.Y + printFont.Height * 2);
 
@@ -146,9 +145,9 @@ namespace PhoenixDLL.Print
                     {
                         location = new PointF(location.X, location.Y + printFont.Height * 2);
 
-                        // Number of whole margin widths the remark spans; for example a 1500-wide
-                        // remark in a 600 margin gives 2.
-                        int marginY = (int)(words.Width / e.MarginBounds.Width);
+                        // Number of margin widths the remark spans, rounded up; for example a
+                        // 1500-wide remark in a 600 margin gives 3.
+                        int marginY = (int)Math.Ceiling(words.Width / e.MarginBounds.Width);
 
                         // When even an empty page could not hold this remark, printing is aborted
                         // instead of paging forever.

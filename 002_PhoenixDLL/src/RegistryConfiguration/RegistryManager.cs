@@ -111,6 +111,7 @@ namespace PhoenixDLL.RegistryConfiguration
                 OpenKey = Registry.CurrentUser.CreateSubKey(RegistryPath, RegistryKeyPermissionCheck.Default);
                 string result = ApplicationPath.CommandPath + "\\Options.srz";
                 OpenKey.SetValue("Options", ApplicationPath.CommandPath + "\\Options.srz");
+                OpenKey.Close();
                 return result;
             }
             else
@@ -121,6 +122,7 @@ namespace PhoenixDLL.RegistryConfiguration
                     OpenKey.SetValue("Options", ApplicationPath.CommandPath + "\\Options.srz");
                     Option = ApplicationPath.CommandPath + "\\Options.srz";
                 }
+                OpenKey.Close();
                 return Option;
             }
         }
@@ -135,8 +137,13 @@ namespace PhoenixDLL.RegistryConfiguration
             set
             {
                 vPhoenixSuite = value;
-                // Also recomputes FullPath, but RKey stays whatever the constructor opened.
+                // Also recomputes FullPath, and opens the new program's key in place of the old one.
                 FullPath = RegistryPath + value;
+                if (RKey != null)
+                {
+                    RKey.Close();
+                }
+                RKey = Registry.CurrentUser.OpenSubKey(FullPath, true);
             }
         }
         #endregion
