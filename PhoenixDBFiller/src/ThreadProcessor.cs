@@ -33,7 +33,7 @@ namespace PhoenixDBFiller
         private GuiSetupProgressBarHandler SetupProgressBar;
        
         /// <summary>
-        /// PathDB1, PAthDB2 and GUI must be set before this runs. The first exception ends the
+        /// PathDB1, PathDB2 and GUI must be set before this runs. The first exception ends the
         /// whole run: tables already copied stay in the target, later tables are never read, and
         /// the only trace is the message added to the log.
         /// </summary>
@@ -72,22 +72,22 @@ namespace PhoenixDBFiller
                 //Recupère les valeurs
                 foreach(DataRow singleRow in dataSet.Tables[0].Rows)
                 {
-                    int id_Medicament = (int)singleRow["ID_Type"];
+                    int id_Type = (int)singleRow["ID_Type"];
                     if(!singleRow["Type"].Equals(DBNull.Value))
                     {
-                        int id_Medicament2 = (int)singleRow["id_Type"];
+                        int type = (int)singleRow["id_Type"];
                     }
-                    String rmq = "";
+                    String prix = "";
                     if(!singleRow["Prix"].Equals(DBNull.Value))
                     {
-                        rmq = (String)singleRow["Prix"];
+                        prix = (String)singleRow["Prix"];
                     }
                     String nom = "";
                     if(!singleRow["Nom"].Equals(DBNull.Value))
                     {
                         nom = (String)singleRow["Nom"];
                     }
-                    String query = "INSERT INTO Type_Medicament (ID_Type, Rmq, Type) VALUES(" +id_Medicament + ",\"" + EscapeSql(rmq) + "\",\"" + EscapeSql(nom) + "\");";
+                    String query = "INSERT INTO Type_Medicament (ID_Type, Rmq, Type) VALUES(" +id_Type + ",\"" + EscapeSql(prix) + "\",\"" + EscapeSql(nom) + "\");";
                     // DbPath points at the source again only when the next table's read sets it,
                     // so the whole insert loop writes to the target.
                     SqlManager.DbPath = vPathBdTarget;
@@ -125,22 +125,22 @@ namespace PhoenixDBFiller
                 foreach (DataRow singleRow in dataSet.Tables[0].Rows)
                 {
                     int id_Medicament = (int)singleRow["id_Honoraire"];
-                    int id_Medicament2 = -1;
+                    int id_Type = -1;
                     if (!singleRow["Type"].Equals(DBNull.Value))
                     {
-                        id_Medicament2 = (int)singleRow["id_Type"];
+                        id_Type = (int)singleRow["id_Type"];
                     }
-                    short rmq = 0;
+                    short prix = 0;
                     if (!singleRow["Prix"].Equals(DBNull.Value))
                     {
-                        rmq = (short)singleRow["Prix"];
+                        prix = (short)singleRow["Prix"];
                     }
                     String nom = "";
                     if (!singleRow["Nom"].Equals(DBNull.Value))
                     {
                         nom = (String)singleRow["Nom"];
                     }
-                    String query = "INSERT INTO Medicament (id_Medicament, id_Type, Rmq, Nom) VALUES(" + id_Medicament + "," + (id_Medicament2 == -1 ? "NULL" : id_Medicament2.ToString()) + ",\"" + rmq + "\",\"" + EscapeSql(nom) + "\");";
+                    String query = "INSERT INTO Medicament (id_Medicament, id_Type, Rmq, Nom) VALUES(" + id_Medicament + "," + (id_Type == -1 ? "NULL" : id_Type.ToString()) + ",\"" + prix + "\",\"" + EscapeSql(nom) + "\");";
                     SqlManager.DbPath = vPathBdTarget;
                     SqlManager.ExecuteNonQuery(query);
                     frame.pb_ProgressBar.Invoke(PerformStep);
@@ -175,14 +175,14 @@ namespace PhoenixDBFiller
                 //Recupère les valeurs
                 foreach (DataRow singleRow in dataSet.Tables[0].Rows)
                 {
-                    int id_Medicament = (int)singleRow["id_Reputation"];
+                    int id_Reputation = (int)singleRow["id_Reputation"];
                     String Label = "";
                     if (!singleRow["Label"].Equals(DBNull.Value))
                     {
                         Label = (String)singleRow["Label"];
                     }
 
-                    String query = "INSERT INTO Reputation (id_Reputation, Label) VALUES(" + id_Medicament + ",\"" + EscapeSql(Label) + "\");";
+                    String query = "INSERT INTO Reputation (id_Reputation, Label) VALUES(" + id_Reputation + ",\"" + EscapeSql(Label) + "\");";
                     SqlManager.DbPath = vPathBdTarget;
                     SqlManager.ExecuteNonQuery(query);
                     frame.pb_ProgressBar.Invoke(PerformStep);
@@ -215,20 +215,19 @@ namespace PhoenixDBFiller
                 //Recupère les valeurs
                 foreach (DataRow singleRow in dataSet.Tables[0].Rows)
                 {
-                    int id_Medicament = 0;
-                    id_Medicament = (int)singleRow["id_Honoraire"];
+                    int id_Honoraire = (int)singleRow["id_Honoraire"];
 
-                    String nom = "";
+                    String type = "";
                     if (!singleRow["Type"].Equals(DBNull.Value))
                     {
-                        nom = (String)singleRow["Type"];
+                        type = (String)singleRow["Type"];
                     }
                     short Prix = 0;
                     if (!singleRow["Prix"].Equals(DBNull.Value))
                     {
                         Prix = (short)singleRow["Prix"];
                     }
-                    String query = "INSERT INTO Honoraire (id_Honoraire, Type, Prix) VALUES(" + id_Medicament + ",\"" + EscapeSql(nom) + "\"," + Prix + ");";
+                    String query = "INSERT INTO Honoraire (id_Honoraire, Type, Prix) VALUES(" + id_Honoraire + ",\"" + EscapeSql(type) + "\"," + Prix + ");";
                     SqlManager.DbPath = vPathBdTarget;
                     SqlManager.ExecuteNonQuery(query);
                     frame.pb_ProgressBar.Invoke(PerformStep);
@@ -262,7 +261,7 @@ namespace PhoenixDBFiller
                 //Recupère les valeurs
                 foreach (DataRow singleRow in dataSet.Tables[0].Rows)
                 {
-                    int id_Medicament = (int)singleRow["id_medecin"];
+                    int id_Medecin = (int)singleRow["id_medecin"];
                     String Nom = " ";
                     if (!singleRow["Nom"].Equals(DBNull.Value))
                     {
@@ -312,7 +311,7 @@ namespace PhoenixDBFiller
 
                     // The bools are concatenated as "True"/"False". Text values are wrapped in
                     // double quotes, which is why they go through EscapeSql.
-                    String query = "INSERT INTO Medecin (id_medecin, Nom, Prenom, Adresse, Ville, CodePostal, Telephone, Fax, Homeopathe, MedecinTraitant) VALUES(" + id_Medicament + ",\"" + EscapeSql(Nom) + "\",\"" + EscapeSql(Prenom) + "\",\"" + EscapeSql(Adresse) + "\",\"" + EscapeSql(Ville) + "\",\"" + EscapeSql(CodePostal) + "\",\"" + EscapeSql(Tel) + "\",\"" + EscapeSql(Fax) + "\"," + homeopathe + "," + medecinTraitant + ")";
+                    String query = "INSERT INTO Medecin (id_medecin, Nom, Prenom, Adresse, Ville, CodePostal, Telephone, Fax, Homeopathe, MedecinTraitant) VALUES(" + id_Medecin + ",\"" + EscapeSql(Nom) + "\",\"" + EscapeSql(Prenom) + "\",\"" + EscapeSql(Adresse) + "\",\"" + EscapeSql(Ville) + "\",\"" + EscapeSql(CodePostal) + "\",\"" + EscapeSql(Tel) + "\",\"" + EscapeSql(Fax) + "\"," + homeopathe + "," + medecinTraitant + ")";
                     SqlManager.DbPath = vPathBdTarget;
                     SqlManager.ExecuteNonQuery(query);
                     frame.pb_ProgressBar.Invoke(PerformStep);
@@ -498,10 +497,10 @@ namespace PhoenixDBFiller
                     {
                         f4 = (String)singleRow["FICHE_SUPPL_4"];
                     }
-                    String r = "";
+                    String rdvRemarques = "";
                     if (!singleRow["rdvRemarques"].Equals(DBNull.Value))
                     {
-                        r = (String)singleRow["rdvRemarques"];
+                        rdvRemarques = (String)singleRow["rdvRemarques"];
                     }
                     bool mauvaisPayeur = false;
                     if (!singleRow["Mauvais_Payeur"].Equals(DBNull.Value))
@@ -580,7 +579,7 @@ namespace PhoenixDBFiller
                     // always written as 0.
                     query += "\"" + EscapeSql(motif1) + "\", \"" + EscapeSql(motif2) + "\", " + (dateMaj == new DateTime() ? "NULL" : "FORMAT(#" + dateMaj.ToString("d", CultureInfo.InvariantCulture) + "#,\"dd/mm/yyyy\")") + ", \"" +
                         EscapeSql(ficheMedicale) + "\",\"" + EscapeSql(biodyn)
-                        + "\",\"" + EscapeSql(he) + "\",\"" + EscapeSql(kinergie) + "\",\"" + EscapeSql(f1) + "\",\"" + EscapeSql(f2) + "\",\"" + EscapeSql(f3) + "\",\"" + EscapeSql(f4) + "\",\"" + EscapeSql(r) + "\"," + mauvaisPayeur
+                        + "\",\"" + EscapeSql(he) + "\",\"" + EscapeSql(kinergie) + "\",\"" + EscapeSql(f1) + "\",\"" + EscapeSql(f2) + "\",\"" + EscapeSql(f3) + "\",\"" + EscapeSql(f4) + "\",\"" + EscapeSql(rdvRemarques) + "\"," + mauvaisPayeur
                         + "," + dette + ",FORMAT(#" + dateCons.ToString(CultureInfo.InvariantCulture) + "#,\"dd/mm/yyyy\"),0);";
                     SqlManager.DbPath = vPathBdTarget;
                     SqlManager.ExecuteNonQuery(query);
@@ -623,27 +622,26 @@ namespace PhoenixDBFiller
                     bool came_to_rdv = (bool)singleRow["came_to_rdv"];
                     
 
-                    bool paye = false;
-                    paye = (bool)singleRow["a_paye"];
+                    bool paye = (bool)singleRow["a_paye"];
 
 
                     DateTime dateRdv = (DateTime)singleRow["DateRendezVous"];
-                    DateTime heureA = (DateTime)singleRow["HeureDepart"];
-                    DateTime heureB = (DateTime)singleRow["HeureFin"];
+                    DateTime heureDepart = (DateTime)singleRow["HeureDepart"];
+                    DateTime heureFin = (DateTime)singleRow["HeureFin"];
                     //Format HeurePatient
-                    DateTime heureDebProcess = new DateTime(dateRdv.Year, dateRdv.Month, dateRdv.Day, heureA.Hour, heureA.Minute, heureA.Second, 0);
-                    DateTime heureFinProcess = new DateTime(dateRdv.Year, dateRdv.Month, dateRdv.Day, heureB.Hour, heureB.Minute, heureB.Second, 0);
+                    DateTime heureDebProcess = new DateTime(dateRdv.Year, dateRdv.Month, dateRdv.Day, heureDepart.Hour, heureDepart.Minute, heureDepart.Second, 0);
+                    DateTime heureFinProcess = new DateTime(dateRdv.Year, dateRdv.Month, dateRdv.Day, heureFin.Hour, heureFin.Minute, heureFin.Second, 0);
 
                     //récupérer le nom du patient pour mettre un titre
                     String titre = "";
-                    DataSet dataSet2 = new DataSet();
+                    DataSet dataSetPatient = new DataSet();
                     SqlManager.DbPath = vPathBdSource;
                     // This runs one extra source query per appointment. Rows[0] throws if the
                     // patient does not exist in the source, which ends the run.
-                    SqlManager.ExecuteSql("SELECT Nom, Prenom FROM Patient WHERE id_Patient = " + id_patient + ";",out dataSet2);
+                    SqlManager.ExecuteSql("SELECT Nom, Prenom FROM Patient WHERE id_Patient = " + id_patient + ";",out dataSetPatient);
                     // The title holds only the patient's last name. Prenom is selected but not
                     // used.
-                    titre = (String)dataSet2.Tables[0].Rows[0]["Nom"];
+                    titre = (String)dataSetPatient.Tables[0].Rows[0]["Nom"];
 
                     String message = ""; 
 
@@ -690,7 +688,7 @@ namespace PhoenixDBFiller
                     int id_Patient = (int)singleRow["id_Patient"];
                     // Path is cast without a NULL check, and a NULL ends the run. The photo is
                     // read from this file path, not from the database.
-                    String s = (String)singleRow["Path"];
+                    String path = (String)singleRow["Path"];
                     String remarques = "";
                     if(!singleRow["Remarques"].Equals(DBNull.Value))
                     {
@@ -701,19 +699,19 @@ namespace PhoenixDBFiller
                     // step, so the bar stops short of full.
                     try
                     {
-                        Bitmap img = new Bitmap(s);
+                        Bitmap img = new Bitmap(path);
                         MemoryStream ms = new MemoryStream();
                         img.Save(ms, ImageFormat.Jpeg);
-                        byte[] bytearray = ms.ToArray();
-                        MemoryStream ms2 = new MemoryStream();
+                        byte[] pic = ms.ToArray();
+                        MemoryStream msThumb = new MemoryStream();
                         // The thumbnail is always 100x100, whatever the aspect ratio of the source
                         // image.
                         Bitmap file = img;
                         img = new Bitmap(img, new Size(100, 100));
                         file.Dispose();
-                        img.Save(ms2, ImageFormat.Jpeg);
+                        img.Save(msThumb, ImageFormat.Jpeg);
                         img.Dispose();
-                        byte[] bytearray2 = ms2.ToArray();
+                        byte[] thumb = msThumb.ToArray();
 
 
                         // The pictures go in as parameters of INSERT_Photo, in the order it
@@ -721,8 +719,8 @@ namespace PhoenixDBFiller
                         SqlManager.DbPath = vPathBdTarget;
                         SqlManager.PrepareProcedure("INSERT_Photo", false);
                         SqlManager.Parameters.Add("[_ID]", System.Data.OleDb.OleDbType.Integer).Value = id_Patient;
-                        SqlManager.Parameters.Add("[_Pic]", System.Data.OleDb.OleDbType.Binary).Value = bytearray;
-                        SqlManager.Parameters.Add("[_Thumb]", System.Data.OleDb.OleDbType.Binary).Value = bytearray2;
+                        SqlManager.Parameters.Add("[_Pic]", System.Data.OleDb.OleDbType.Binary).Value = pic;
+                        SqlManager.Parameters.Add("[_Thumb]", System.Data.OleDb.OleDbType.Binary).Value = thumb;
                         SqlManager.Parameters.Add("[_Rmq]", System.Data.OleDb.OleDbType.Variant).Value = remarques;
                         SqlManager.ExecuteNonQueryProcedure();
                         frame.pb_ProgressBar.Invoke(PerformStep);
@@ -848,7 +846,7 @@ namespace PhoenixDBFiller
             set { vPathBdSource = value; }
         }
 
-        public String PAthDB2
+        public String PathDB2
         {
             get { return vPathBdTarget; }
             set { vPathBdTarget = value; }
