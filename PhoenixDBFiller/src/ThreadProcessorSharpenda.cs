@@ -162,12 +162,12 @@ namespace PhoenixDBFiller
                 {
                     int id_Reputation = (int)Row["id_Reputation"];
 
-                    string Nom = "";
+                    string Label = "";
                     if (!Row["Label"].Equals(DBNull.Value))
-                        Nom = (string)Row["Label"];
+                        Label = (string)Row["Label"];
 
                     SqlStr = "INSERT INTO Reputation (id_Reputation, Label) VALUES(" +
-                        id_Reputation.ToString() + ",\"" + EscapeSql(Nom) + "\");";
+                        id_Reputation.ToString() + ",\"" + EscapeSql(Label) + "\");";
 
                     SqlManager.DbPath = vPathBdTarget;
                     SqlManager.ExecuteNonQuery(SqlStr);

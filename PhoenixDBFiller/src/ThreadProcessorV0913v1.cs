@@ -927,9 +927,9 @@ namespace PhoenixDBFiller
                         frame.pb_ProgressBar.Invoke(PerformStep);
                         // This is filled by reference by ExecuteNonQueryProcedure, and nothing
                         // reads it afterwards.
-                        object Nrows = 0;
+                        object New_Id = 0;
 
-                        SqlManager.ExecuteNonQueryProcedure(ref Nrows);
+                        SqlManager.ExecuteNonQueryProcedure(ref New_Id);
 
                         // The parameters are cleared after each photo. Without this, the next
                         // PrepareProcedure call would add the four parameters a second time.

@@ -38,7 +38,6 @@ namespace PhoenixDBFiller
         public fr_Main()
         {
             InitializeComponent();
-            DateTime StartDateTime = System.DateTime.Now;
         }
 
         /// <summary>
