@@ -33,15 +33,15 @@ namespace PhoenixDLL.Editors
 			
 				if(WFES != null)
 				{
-					fr_DoctorSeeker fr_Patient = new fr_DoctorSeeker();
-					System.Windows.Forms.DialogResult DR = fr_Patient.ShowDialog();
+					fr_DoctorSeeker fr_ds = new fr_DoctorSeeker();
+					System.Windows.Forms.DialogResult DR = fr_ds.ShowDialog();
 					if(DR == System.Windows.Forms.DialogResult.OK)
 					{
-                        value = fr_Patient.SelectedItem;
+                        value = fr_ds.SelectedItem;
                         // Remembered so ToString can show the last chosen doctor.
-                        dm = fr_Patient.SelectedItem;
+                        dm = fr_ds.SelectedItem;
 					}
-					fr_Patient.Dispose();
+					fr_ds.Dispose();
 				}
 			}
 			return value;
@@ -52,7 +52,7 @@ namespace PhoenixDLL.Editors
 		/// </summary>
 		public override String ToString()
 		{
-            return dm.Prenom + " " + dm.Nom.ToString();
+            return dm.Prenom + " " + dm.Nom;
 		}
     }
 }

@@ -13,7 +13,7 @@ namespace PhoenixDLL.Editors
     /// </summary>
     class UIMutuelleEditor : UITypeEditor
     {
-		private PhoenixDLL.Class.Managers.MutuelleManager vHonoraire = new PhoenixDLL.Class.Managers.MutuelleManager();
+		private PhoenixDLL.Class.Managers.MutuelleManager vMutuelle = new PhoenixDLL.Class.Managers.MutuelleManager();
 
 		public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
 		{
@@ -40,7 +40,7 @@ namespace PhoenixDLL.Editors
 					if(DR == DialogResult.OK)
 					{
 						value = fr_ms.SelectedItem;
-						vHonoraire = fr_ms.SelectedItem;
+						vMutuelle = fr_ms.SelectedItem;
 					}
 					fr_ms.Dispose();
 				}

@@ -79,9 +79,9 @@ namespace PhoenixDLL.Print
 
                     printFont = new Font(printFont.Name, printFont.SizeInPoints, FontStyle.Italic);
                     location = new PointF(location.X, location.Y + printFont.Height);
-                    string adjective = "madame ";
-                    if (vList[0].PatientManager.Sex == PhysicalGender.Male) { adjective = "monsieur "; }
-                    e.Graphics.DrawString("Pour " + adjective + " " + vList[0].PatientManager.ToString(), printFont, new SolidBrush(Color.Black), location);
+                    string title = "madame ";
+                    if (vList[0].PatientManager.Sex == PhysicalGender.Male) { title = "monsieur "; }
+                    e.Graphics.DrawString("Pour " + title + " " + vList[0].PatientManager.ToString(), printFont, new SolidBrush(Color.Black), location);
 
                     printFont = new Font(printFont.Name, printFont.SizeInPoints, FontStyle.Regular);
                     location = new PointF(location.X, location.Y + printFont.Height * 2);
@@ -93,12 +93,12 @@ namespace PhoenixDLL.Print
                     {
                         Buffer[i, 0] = vList[i].DrugsManager.Name + " (" + vList[i].DrugsManager.DrugsType.Type + ")";
                         Buffer[i, 1] = vList[i].Remark.Replace("\r\n", " ");
-                        SizeF morph = e.Graphics.MeasureString(Buffer[i, 0], printFont);
-                        if (e.PageSettings.Margins.Left + morph.Width > MaxWidth.Width)
+                        SizeF labelSize = e.Graphics.MeasureString(Buffer[i, 0], printFont);
+                        if (e.PageSettings.Margins.Left + labelSize.Width > MaxWidth.Width)
                         {
                             // The remark column starts past the left margin plus the widest
                             // measured label.
-                            MaxWidth = new SizeF(e.PageSettings.Margins.Left + morph.Width, 0);
+                            MaxWidth = new SizeF(e.PageSettings.Margins.Left + labelSize.Width, 0);
                         }
                     }
                 }
@@ -107,12 +107,11 @@ namespace PhoenixDLL.Print
                 // Buffer.Length counts both columns, so dividing by 2 gives the row count.
                 while (++j < Buffer.Length / 2)
                 {
-                    SizeF words = e.Graphics.MeasureString(Buffer[j, 1], printFont);
-                    Rectangle PageLimit = new Rectangle(e.MarginBounds.Location, e.MarginBounds.Size);
+                    SizeF remarkSize = e.Graphics.MeasureString(Buffer[j, 1], printFont);
 
                     // Short remarks that fit on the line print beside the drug name; longer ones
                     // take the else branch and wrap below it.
-                    if (PageLimit.Contains(new System.Drawing.Point((int)(MaxWidth.Width + words.Width), (int)location.Y)))
+                    if (e.MarginBounds.Contains(new System.Drawing.Point((int)(MaxWidth.Width + remarkSize.Width), (int)location.Y)))
                     {
                         location = new PointF(location.X, location.Y + printFont.Height * 2);
 
@@ -147,16 +146,16 @@ namespace PhoenixDLL.Print
 
                         // Number of margin widths the remark spans, rounded up; for example a
                         // 1500-wide remark in a 600 margin gives 3.
-                        int marginY = (int)Math.Ceiling(words.Width / e.MarginBounds.Width);
+                        int lineCount = (int)Math.Ceiling(remarkSize.Width / e.MarginBounds.Width);
 
                         // When even an empty page could not hold this remark, printing is aborted
                         // instead of paging forever.
-                        if (e.MarginBounds.Height < ((e.PageBounds.Height - e.MarginBounds.Height) * 2) + (printFont.Height * marginY + 1) + 60)
+                        if (e.MarginBounds.Height < ((e.PageBounds.Height - e.MarginBounds.Height) * 2) + (printFont.Height * lineCount + 1) + 60)
                         {
                             throw new OutOfPageException();
                         }
 
-                        if (location.Y + printFont.Height * marginY + 60 > e.MarginBounds.Height)
+                        if (location.Y + printFont.Height * lineCount + 60 > e.MarginBounds.Height)
                         {
                             string[,] temp = new string[Buffer.Length / 2 - j, 2];
                             for (int i = j, k = 0; i < Buffer.Length / 2; i++, k++)
@@ -179,8 +178,8 @@ namespace PhoenixDLL.Print
 
                         location = new PointF(location.X, location.Y + printFont.Height * 2);
 
-                        e.Graphics.DrawString(Buffer[j, 1], printFont, new SolidBrush(Color.Black), new RectangleF(location, new SizeF(e.MarginBounds.Width, marginY * printFont.Height)));
-                        location = new PointF(location.X, location.Y + marginY * printFont.Height);
+                        e.Graphics.DrawString(Buffer[j, 1], printFont, new SolidBrush(Color.Black), new RectangleF(location, new SizeF(e.MarginBounds.Width, lineCount * printFont.Height)));
+                        location = new PointF(location.X, location.Y + lineCount * printFont.Height);
                     }
                 }
 

@@ -26,11 +26,10 @@ namespace PhoenixDLL.RegistryConfiguration
         public RegistryManager(PhoenixSuite _Applic)
         {
             this.vPhoenixSuite = _Applic;
-            // Null when the key does not yet exist; ProcessRegistry then creates it.
             FullPath = RegistryPath + _Applic;
 
-            RegistryKey CurrentKey = Registry.CurrentUser;
-            this.RKey = CurrentKey.OpenSubKey(FullPath, true);  //Ouvre RKey en écriture et lecture
+            // Null when the key does not yet exist; ProcessRegistry then creates it.
+            this.RKey = Registry.CurrentUser.OpenSubKey(FullPath, true);  //Ouvre RKey en écriture et lecture
         }
 
         /// <summary>
@@ -101,10 +100,9 @@ namespace PhoenixDLL.RegistryConfiguration
         /// <returns></returns>
         public static string GetOptionsPath()
         {
-            RegistryKey CurrentKey = Registry.CurrentUser;
             // Reads the shared Options entry at the root key, creating the key or value pointing
             // at the install folder when either is missing.
-            RegistryKey OpenKey = CurrentKey.OpenSubKey(RegistryPath, true);
+            RegistryKey OpenKey = Registry.CurrentUser.OpenSubKey(RegistryPath, true);
 
             if (OpenKey == null)
             {

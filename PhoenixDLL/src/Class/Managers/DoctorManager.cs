@@ -65,65 +65,65 @@ namespace PhoenixDLL.Class.Managers
 			db.PrepareProcedure("SELECT_MedecinOnID");
 			db.Parameters.Add("[_ID]",OleDbType.Integer).Value = this.vID;
 			DataSet DsDoctor = new DataSet();
-			int nbRowsAffected = db.ExecuteSqlProcedure(ref DsDoctor);
-			DoctorManager temp = new DoctorManager();
+			int nbRows = db.ExecuteSqlProcedure(ref DsDoctor);
+			DoctorManager doctor = new DoctorManager();
 
 			// Each column is copied only when not DBNull, so a NULL column leaves the default
 			// empty string or false rather than throwing on the cast.
-			if (nbRowsAffected == 1)
+			if (nbRows == 1)
 			{
 				if (!DsDoctor.Tables[0].Rows[0]["Adresse"].Equals(DBNull.Value))
 				{
-					temp.Adresse = (string)DsDoctor.Tables[0].Rows[0]["Adresse"];
+					doctor.Adresse = (string)DsDoctor.Tables[0].Rows[0]["Adresse"];
 				}
 
 				if (!DsDoctor.Tables[0].Rows[0]["CodePostal"].Equals(DBNull.Value))
 				{
-					temp.CodePostal = (string)DsDoctor.Tables[0].Rows[0]["CodePostal"];
+					doctor.CodePostal = (string)DsDoctor.Tables[0].Rows[0]["CodePostal"];
 				}
 
 				if (!DsDoctor.Tables[0].Rows[0]["Fax"].Equals(DBNull.Value))
 				{
-					temp.Fax = (string)DsDoctor.Tables[0].Rows[0]["Fax"];
+					doctor.Fax = (string)DsDoctor.Tables[0].Rows[0]["Fax"];
 				}
 
 				if (!DsDoctor.Tables[0].Rows[0]["id_medecin"].Equals(DBNull.Value))
 				{
-					temp.ID = (int)DsDoctor.Tables[0].Rows[0]["id_medecin"];
+					doctor.ID = (int)DsDoctor.Tables[0].Rows[0]["id_medecin"];
 				}
 
 				if (!DsDoctor.Tables[0].Rows[0]["Homeopathe"].Equals(DBNull.Value))
 				{
-					temp.IsHomeo = (bool)DsDoctor.Tables[0].Rows[0]["Homeopathe"];
+					doctor.IsHomeo = (bool)DsDoctor.Tables[0].Rows[0]["Homeopathe"];
 				}
 
 				if (!DsDoctor.Tables[0].Rows[0]["MedecinTraitant"].Equals(DBNull.Value))
 				{
-					temp.IsMedecin = (bool)DsDoctor.Tables[0].Rows[0]["MedecinTraitant"];
+					doctor.IsMedecin = (bool)DsDoctor.Tables[0].Rows[0]["MedecinTraitant"];
 				}
 
 				if (!DsDoctor.Tables[0].Rows[0]["Nom"].Equals(DBNull.Value))
 				{
-					temp.Nom = (string)DsDoctor.Tables[0].Rows[0]["Nom"];
+					doctor.Nom = (string)DsDoctor.Tables[0].Rows[0]["Nom"];
 				}
 
 				if (!DsDoctor.Tables[0].Rows[0]["Prenom"].Equals(DBNull.Value))
 				{
-					temp.Prenom = (string)DsDoctor.Tables[0].Rows[0]["Prenom"];
+					doctor.Prenom = (string)DsDoctor.Tables[0].Rows[0]["Prenom"];
 				}
 
 				if (!DsDoctor.Tables[0].Rows[0]["Telephone"].Equals(DBNull.Value))
 				{
-					temp.Telephone = (string)DsDoctor.Tables[0].Rows[0]["Telephone"];
+					doctor.Telephone = (string)DsDoctor.Tables[0].Rows[0]["Telephone"];
 				}
 
 				if (!DsDoctor.Tables[0].Rows[0]["Ville"].Equals(DBNull.Value))
 				{
-					temp.Ville = (string)DsDoctor.Tables[0].Rows[0]["Ville"];
+					doctor.Ville = (string)DsDoctor.Tables[0].Rows[0]["Ville"];
 				}
 			}
 
-			return temp;
+			return doctor;
 		}
 
 		///<summary>
@@ -153,9 +153,9 @@ namespace PhoenixDLL.Class.Managers
 
 				SqlManager.Parameters.Add("[_Homeopathe]",OleDbType.Boolean).Value = vIsHomeo;
 				SqlManager.Parameters.Add("[_MedecinTraitant]",OleDbType.Boolean).Value = vIsMedecin;
-				object ID = new object();
-				this.SqlManager.ExecuteNonQueryProcedure(ref ID);
-				this.ID = (int)ID;
+				object NewId = null;
+				this.SqlManager.ExecuteNonQueryProcedure(ref NewId);
+				this.ID = (int)NewId;
 			}
 			catch (Exception e)
 			{

@@ -25,10 +25,10 @@ namespace PhoenixDLL.GUI.Seekers
 		/// <summary>
 		/// Gestionnaire de thread
 		/// </summary>
-		public ThreadDoctor(string _FamilyName, string _Name, bool _IsDoctor, bool _IsHomeopath, fr_DoctorSeeker _frame)
+		public ThreadDoctor(string _FamilyName, string _FirstName, bool _IsDoctor, bool _IsHomeopath, fr_DoctorSeeker _frame)
 		{
 			vNom = _FamilyName;
-			vPrenom = _Name;
+			vPrenom = _FirstName;
             vIsMedecin = _IsDoctor;
             vIsHomeopathe = _IsHomeopath;
 			vDoctorSeeker = _frame;
@@ -57,19 +57,19 @@ namespace PhoenixDLL.GUI.Seekers
 
 			try
 			{
-				DataSet LstPatient = new DataSet();
-				SqlManager.ExecuteSqlProcedure(ref LstPatient);
+				DataSet DsDoctor = new DataSet();
+				SqlManager.ExecuteSqlProcedure(ref DsDoctor);
 				// The grid may only be touched on the form's thread, so the DataSet is handed over
 				// through Invoke.
 				UpdateGui = new UpdateGuiHandler(FillDataGridView);
 				
                 try
                 {
-                    vDoctorSeeker.Invoke(UpdateGui, new object[] { LstPatient });
+                    vDoctorSeeker.Invoke(UpdateGui, new object[] { DsDoctor });
                 }
                 catch (InvalidOperationException IOEx)
                 {
-                    Log.GetInstance().Write (IOEx.Message, "ThreadHandle.ProcessOnName()", LogType.Critical);
+                    Log.GetInstance().Write (IOEx.Message, "ThreadDoctor.ProcessOnName()", LogType.Critical);
                 }
 			}
 			catch (OleDbException OleDbEx)
